@@ -1,0 +1,31 @@
+using System;
+using System.Text;
+using System.Web.UI;
+
+public partial class z_admin_Default : Page
+{
+    // ?m= name, user control in ~/z-admin/modules/, menu title
+    private static readonly string[,] modules = {
+        { "settings", "Settings", "Settings" },
+        { "usercss", "UserCSS", "User CSS" },
+        { "startpage", "StartPage", "Start page" },
+        { "maintenance", "Maintenance", "Maintenance" },
+        { "errorpages", "ErrorPages", "Error pages" },
+    };
+
+    protected void Page_Init(object sender, EventArgs e)
+    {
+        string m = (Request.QueryString["m"] ?? "settings").Trim().ToLower();
+
+        StringBuilder sb = new StringBuilder();
+        for (int i = 0; i < modules.GetLength(0); i++)
+        {
+            sb.AppendFormat("<a href='Default.aspx?m={0}'{1}>{2}</a>", modules[i, 0],
+                modules[i, 0] == m ? " class='selected'" : "", modules[i, 2]);
+
+            if (modules[i, 0] == m)
+                phModule.Controls.Add(LoadControl("~/z-admin/modules/" + modules[i, 1] + ".ascx"));
+        }
+        litMenu.Text = sb.ToString();
+    }
+}

@@ -11,6 +11,8 @@ public partial class z_admin_Default : Page
         { "startpage", "StartPage", "Start page" },
         { "maintenance", "Maintenance", "Maintenance" },
         { "errorpages", "ErrorPages", "Error pages" },
+        { "theme", "AppTheme", "Theme" },
+        { "pagelayout", "PageLayout", "Page layout" },
     };
 
     protected void Page_Init(object sender, EventArgs e)

@@ -230,4 +230,33 @@ public partial class z_admin_modules_PageLayout : System.Web.UI.UserControl
         Utils.JavaScript.Alert("Changes saved!", this.Page);
     }
 
+    // copies this template's part modules to the part of the same name in each other template
+    protected void btnCopySettings_ServerClick(object sender, EventArgs e)
+    {
+        string theme_name = ViewState["theme_name"].ToString().Trim();
+        string template_name = ddlTemplate.SelectedItem.Text.Trim();
+        DataTable parts = ZAdmin.ThemesManager.GetTemplateParts(theme_name, template_name);
+
+        foreach (ListItem t in ddlTemplate.Items)
+        {
+            string other = t.Text.Trim();
+            if (other == template_name)
+                continue;
+
+            foreach (DataRow dr in ZAdmin.ThemesManager.GetTemplateParts(theme_name, other).Rows)
+            {
+                string holder_name = dr["holder_name"].ToString().Trim();
+                if (parts.Select("holder_name = '" + holder_name.Replace("'", "''") + "'").Length == 0)
+                    continue;
+
+                ZAdmin.ThemesManager.ClearModulesFromTemplatePart(theme_name, other, holder_name);
+                foreach (DataRow m in ZAdmin.ThemesManager.GetModulesForTemplatePart(theme_name, template_name, holder_name).Rows)
+                    ZAdmin.ThemesManager.AddModuleToTemplatePart(theme_name, other, holder_name, m["module_name"].ToString());
+            }
+        }
+
+        Application.Clear();
+        Utils.JavaScript.Alert("Settings copied to the other templates!", this.Page);
+    }
+
 }

@@ -5,3 +5,13 @@ INSERT INTO configuration ("key", "value") VALUES
  ('embed_script', ''), ('title_prefix', ''), ('minimize_viewstate', 'False'), ('friendly_url', 'False'),
  ('user_css', ''), ('startpage_title', 'Welcome'), ('startpage_text', ''), ('startpage_showtitle', '1'),
  ('app_theme', 'Default'), ('app_default_template', 'Main');
+
+CREATE TABLE columns (id INTEGER PRIMARY KEY, description TEXT);
+INSERT INTO columns (id, description) VALUES (1, 'Main column'), (2, 'Side column');
+CREATE TABLE users (id INTEGER PRIMARY KEY, username TEXT);
+INSERT INTO users (username) VALUES ('admin');
+CREATE TABLE articles (id INTEGER PRIMARY KEY, column_id INTEGER, title TEXT, heading TEXT, text TEXT,
+ thumbnail TEXT, image TEXT, date DATETIME, key1 TEXT, key2 TEXT, key3 TEXT, key4 TEXT, key5 TEXT,
+ value1 TEXT, value2 TEXT, value3 TEXT, value4 TEXT, value5 TEXT, author TEXT, author_alias TEXT,
+ published BIT, summary TEXT, show_title BIT, title_linkable BIT, show_author BIT, show_date BIT, readmore_text TEXT);
+CREATE TABLE news (id INTEGER PRIMARY KEY, title TEXT, date DATETIME, text TEXT);

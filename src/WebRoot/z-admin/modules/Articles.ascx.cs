@@ -161,7 +161,7 @@ public partial class z_admin_modules_Articles : UserControl
                 show_title = dr["show_title"].NullToTrueValue();
                 show_author = dr["show_author"].NullToTrueValue();
                 show_date = dr["show_date"].NullToTrueValue();
-                title_linkable = dr["show_date"].NullToTrueValue();
+                title_linkable = dr["title_linkable"].NullToTrueValue();
                 readmore_text = dr["readmore_text"].ToString().Trim();
                 break;
             }

@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using System.Web;
+using System.Web.UI;
+
+// Shown in an iframe by a module: ?type= says where the posted file goes and which session values
+// tell the module about it; ?bind= is the UniqueID of the module's hidden button posted back afterwards.
+public partial class z_admin_modules_Upload : Page
+{
+    protected void btnUpload_Click(object sender, EventArgs e)
+    {
+        if (!fuFile.HasFile)
+            return;
+
+        string type = Request.QueryString["type"];
+        string fname = Path.GetFileName(fuFile.FileName);
+
+        switch (type)
+        {
+            case "thumb":
+                fuFile.SaveAs(Server.MapPath("~/assets/a/" + fname));
+                break;
+            case "image":
+                fuFile.SaveAs(Server.MapPath("~/assets/ad/" + fname));
+                break;
+            default:
+                return;
+        }
+        Session["uploaded_pic"] = fname;
+        Session["uploaded_pic_ext"] = type;
+
+        ClientScript.RegisterStartupScript(GetType(), "bind",
+            "parent.__doPostBack('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["bind"]) + "', '');", true);
+    }
+}

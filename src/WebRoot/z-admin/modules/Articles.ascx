@@ -24,11 +24,13 @@ Article<br />
 </fieldset>
 <asp:PlaceHolder ID="phCrap" runat="server">
 <fieldset><legend>Keys and values</legend>
-    <asp:TextBox ID="tboxKey1" runat="server" /> <asp:TextBox ID="tboxValue1" runat="server" Width="300" /><br />
-    <asp:TextBox ID="tboxKey2" runat="server" /> <asp:TextBox ID="tboxValue2" runat="server" Width="300" /><br />
-    <asp:TextBox ID="tboxKey3" runat="server" /> <asp:TextBox ID="tboxValue3" runat="server" Width="300" /><br />
-    <asp:TextBox ID="tboxKey4" runat="server" /> <asp:TextBox ID="tboxValue4" runat="server" Width="300" /><br />
-    <asp:TextBox ID="tboxKey5" runat="server" /> <asp:TextBox ID="tboxValue5" runat="server" Width="300" />
+    <table>
+        <tr><td><asp:TextBox ID="tboxKey1" runat="server" /></td><td><asp:TextBox ID="tboxValue1" runat="server" Width="300" /></td></tr>
+        <tr><td><asp:TextBox ID="tboxKey2" runat="server" /></td><td><asp:TextBox ID="tboxValue2" runat="server" Width="300" /></td></tr>
+        <tr><td><asp:TextBox ID="tboxKey3" runat="server" /></td><td><asp:TextBox ID="tboxValue3" runat="server" Width="300" /></td></tr>
+        <tr><td><asp:TextBox ID="tboxKey4" runat="server" /></td><td><asp:TextBox ID="tboxValue4" runat="server" Width="300" /></td></tr>
+        <tr><td><asp:TextBox ID="tboxKey5" runat="server" /></td><td><asp:TextBox ID="tboxValue5" runat="server" Width="300" /></td></tr>
+    </table>
 </fieldset>
 </asp:PlaceHolder>
 <asp:PlaceHolder ID="phCrap2" runat="server">

@@ -14,3 +14,12 @@ CREATE TABLE contact_categories (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT
  address TEXT, city TEXT, state TEXT, postal TEXT, country TEXT, telephone TEXT, fax TEXT, website TEXT, formatwebsite BIT);
 CREATE TABLE contact_form (id INTEGER PRIMARY KEY, name TEXT, email TEXT, subject TEXT, message TEXT, button TEXT,
  bansubjects TEXT, banemails TEXT, banmessages TEXT, emailcheck BIT);
+CREATE TABLE columns (id INTEGER PRIMARY KEY, description TEXT);
+INSERT INTO columns (id, description) VALUES (1, 'Main column'), (2, 'Side column');
+CREATE TABLE users (id INTEGER PRIMARY KEY, username TEXT);
+INSERT INTO users (username) VALUES ('admin');
+CREATE TABLE articles (id INTEGER PRIMARY KEY, column_id INTEGER, title TEXT, heading TEXT, text TEXT,
+ thumbnail TEXT, image TEXT, date DATETIME, key1 TEXT, key2 TEXT, key3 TEXT, key4 TEXT, key5 TEXT,
+ value1 TEXT, value2 TEXT, value3 TEXT, value4 TEXT, value5 TEXT, author TEXT, author_alias TEXT,
+ published BIT, summary TEXT, show_title BIT, title_linkable BIT, show_author BIT, show_date BIT, readmore_text TEXT);
+CREATE TABLE news (id INTEGER PRIMARY KEY, title TEXT, date DATETIME, text TEXT);

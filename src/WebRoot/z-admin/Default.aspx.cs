@@ -12,6 +12,8 @@ public partial class z_admin_Default : Page
         { "maintenance", "Maintenance", "Maintenance" },
         { "errorpages", "ErrorPages", "Error pages" },
         { "contacts", "Contacts", "Contacts" },
+        { "articles", "Articles", "Articles" },
+        { "news", "News", "News" },
     };
 
     protected void Page_Init(object sender, EventArgs e)

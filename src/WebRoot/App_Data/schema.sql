@@ -5,3 +5,5 @@ INSERT INTO configuration ("key", "value") VALUES
  ('embed_script', ''), ('title_prefix', ''), ('minimize_viewstate', 'False'), ('friendly_url', 'False'),
  ('user_css', ''), ('startpage_title', 'Welcome'), ('startpage_text', ''), ('startpage_showtitle', '1'),
  ('app_theme', 'Default'), ('app_default_template', 'Main');
+
+CREATE TABLE xml_content (xml_name TEXT PRIMARY KEY, xmlfile TEXT, xslfile TEXT, xmlUrl TEXT, isXmlUrl BIT);

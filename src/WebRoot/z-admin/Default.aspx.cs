@@ -11,6 +11,7 @@ public partial class z_admin_Default : Page
         { "startpage", "StartPage", "Start page" },
         { "maintenance", "Maintenance", "Maintenance" },
         { "errorpages", "ErrorPages", "Error pages" },
+        { "xmlcontent", "XmlContent", "XML content" },
     };
 
     protected void Page_Init(object sender, EventArgs e)

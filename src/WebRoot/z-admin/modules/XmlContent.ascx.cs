@@ -26,7 +26,7 @@ public partial class z_admin_modules_XmlContent : System.Web.UI.UserControl
         string xslt_dir = MapPath("~/App_Data/XMLContent/xslt");
 
         string[] xml_files = System.IO.Directory.GetFiles(xml_dir, "*.xml");
-        string[] xslt_files = System.IO.Directory.GetFiles(xslt_dir, "*.xsl");
+        string[] xslt_files = System.IO.Directory.GetFiles(xslt_dir, "*.xslt");
 
         if (xsl)
             ddlXslt.Items.Clear();

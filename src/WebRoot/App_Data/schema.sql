@@ -23,3 +23,4 @@ CREATE TABLE articles (id INTEGER PRIMARY KEY, column_id INTEGER, title TEXT, he
  value1 TEXT, value2 TEXT, value3 TEXT, value4 TEXT, value5 TEXT, author TEXT, author_alias TEXT,
  published BIT, summary TEXT, show_title BIT, title_linkable BIT, show_author BIT, show_date BIT, readmore_text TEXT);
 CREATE TABLE news (id INTEGER PRIMARY KEY, title TEXT, date DATETIME, text TEXT);
+CREATE TABLE xml_content (xml_name TEXT PRIMARY KEY, xmlfile TEXT, xslfile TEXT, xmlUrl TEXT, isXmlUrl BIT);

@@ -14,6 +14,7 @@ public partial class z_admin_Default : Page
         { "contacts", "Contacts", "Contacts" },
         { "articles", "Articles", "Articles" },
         { "news", "News", "News" },
+        { "xmlcontent", "XmlContent", "XML content" },
     };
 
     protected void Page_Init(object sender, EventArgs e)

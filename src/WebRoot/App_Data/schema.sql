@@ -5,3 +5,7 @@ INSERT INTO configuration ("key", "value") VALUES
  ('embed_script', ''), ('title_prefix', ''), ('minimize_viewstate', 'False'), ('friendly_url', 'False'),
  ('user_css', ''), ('startpage_title', 'Welcome'), ('startpage_text', ''), ('startpage_showtitle', '1'),
  ('app_theme', 'Default'), ('app_default_template', 'Main');
+
+CREATE TABLE custom_items (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, caching INTEGER,
+ header TEXT, footer TEXT, item TEXT, altitem TEXT, separator TEXT, "using" TEXT, code TEXT);
+CREATE TABLE dynamic_text (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, caching INTEGER, code TEXT);

@@ -11,6 +11,8 @@ public partial class z_admin_Default : Page
         { "startpage", "StartPage", "Start page" },
         { "maintenance", "Maintenance", "Maintenance" },
         { "errorpages", "ErrorPages", "Error pages" },
+        { "customitems", "CustomItems", "Custom items" },
+        { "dynamictext", "DynamicText", "Dynamic text" },
     };
 
     protected void Page_Init(object sender, EventArgs e)

@@ -1,0 +1,37 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Web.Hosting;
+
+namespace ZAdmin
+{
+    // Text made by code: the code is the body of a user control (markup, <%= %>, <script runat="server">).
+    public static class DynamicText
+    {
+        public static DataTable GetDynamicText()
+        {
+            return Database.GetTable("SELECT id, name, caching, code FROM dynamic_text ORDER BY name");
+        }
+
+        public static void AddDynamicText(string name, int caching, string code)
+        {
+            Database.Execute("INSERT INTO dynamic_text (name, caching, code) VALUES (@p0, @p1, @p2)", name, caching, code);
+        }
+
+        public static void SaveDynamicText(int id, string name, int caching, string code)
+        {
+            Database.Execute("UPDATE dynamic_text SET name = @p1, caching = @p2, code = @p3 WHERE id = @p0", id, name, caching, code);
+        }
+
+        public static void DeleteDynamicText(int id)
+        {
+            Database.Execute("DELETE FROM dynamic_text WHERE id = @p0", id);
+        }
+
+        // writes ~/PreviewDynamicText.ascx, which ~/PreviewDynamicText.aspx shows
+        public static void SavePreviewControl(string code)
+        {
+            File.WriteAllText(HostingEnvironment.MapPath("~/PreviewDynamicText.ascx"), "<%@ Control Language=\"C#\" %>\n" + code);
+        }
+    }
+}

@@ -1,0 +1,3 @@
+public partial class PreviewItems {
+    protected global::System.Web.UI.WebControls.PlaceHolder phPreview;
+}

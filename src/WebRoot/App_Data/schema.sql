@@ -24,3 +24,6 @@ CREATE TABLE articles (id INTEGER PRIMARY KEY, column_id INTEGER, title TEXT, he
  published BIT, summary TEXT, show_title BIT, title_linkable BIT, show_author BIT, show_date BIT, readmore_text TEXT);
 CREATE TABLE news (id INTEGER PRIMARY KEY, title TEXT, date DATETIME, text TEXT);
 CREATE TABLE xml_content (xml_name TEXT PRIMARY KEY, xmlfile TEXT, xslfile TEXT, xmlUrl TEXT, isXmlUrl BIT);
+CREATE TABLE custom_items (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, caching INTEGER,
+ header TEXT, footer TEXT, item TEXT, altitem TEXT, separator TEXT, "using" TEXT, code TEXT);
+CREATE TABLE dynamic_text (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, caching INTEGER, code TEXT);

@@ -15,6 +15,8 @@ public partial class z_admin_Default : Page
         { "articles", "Articles", "Articles" },
         { "news", "News", "News" },
         { "xmlcontent", "XmlContent", "XML content" },
+        { "customitems", "CustomItems", "Custom items" },
+        { "dynamictext", "DynamicText", "Dynamic text" },
     };
 
     protected void Page_Init(object sender, EventArgs e)

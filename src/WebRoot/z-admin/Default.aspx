@@ -13,7 +13,7 @@
         #menu a { display: block; padding: 3px 0; color: #1b5a9e; text-decoration: none; }
         #menu a.selected { font-weight: bold; }
         #menu h4 { margin: 12px 0 4px; }
-        #module { margin-left: 220px; padding: 10px; }
+        #module { margin-left: 220px; padding: 10px; display: flow-root; }
         fieldset { margin-bottom: 10px; }
         .info-area { background: #ffffe0; padding: 5px; margin: 5px 0; }
     </style>

@@ -7,7 +7,7 @@
     <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
     <asp:Button ID="btnDelete" runat="server" Text="Delete" OnClick="btnDelete_Click" />
 </fieldset>
-<div id="xmltabs" style="display:flow-root">
+<div id="xmltabs">
     <ul>
         <li><a href="#xmltab0">XML file</a></li>
         <li><a href="#xmltab1">XSLT</a></li>

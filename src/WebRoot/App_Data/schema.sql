@@ -20,3 +20,24 @@ CREATE TABLE tweets_widgets (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT);
 CREATE TABLE rss_feeds (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT);
 CREATE TABLE articles_lists (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT);
 CREATE TABLE contacts_lists (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT);
+CREATE TABLE contacts (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, alias TEXT, category INTEGER, published BIT,
+ image TEXT, position TEXT, email TEXT, semail BIT, address TEXT, city TEXT, state TEXT, postal TEXT, country TEXT,
+ telephone TEXT, fax TEXT, skype TEXT, twitter TEXT, facebook TEXT, linkedin TEXT, website TEXT, sform BIT, other TEXT,
+ sort1 TEXT, sort2 TEXT, sort3 TEXT, date DATETIME);
+CREATE TABLE contact_categories (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, email TEXT, formatemail BIT,
+ address TEXT, city TEXT, state TEXT, postal TEXT, country TEXT, telephone TEXT, fax TEXT, website TEXT, formatwebsite BIT);
+CREATE TABLE contact_form (id INTEGER PRIMARY KEY, name TEXT, email TEXT, subject TEXT, message TEXT, button TEXT,
+ bansubjects TEXT, banemails TEXT, banmessages TEXT, emailcheck BIT);
+CREATE TABLE columns (id INTEGER PRIMARY KEY, description TEXT);
+INSERT INTO columns (id, description) VALUES (1, 'Main column'), (2, 'Side column');
+CREATE TABLE users (id INTEGER PRIMARY KEY, username TEXT);
+INSERT INTO users (username) VALUES ('admin');
+CREATE TABLE articles (id INTEGER PRIMARY KEY, column_id INTEGER, title TEXT, heading TEXT, text TEXT,
+ thumbnail TEXT, image TEXT, date DATETIME, key1 TEXT, key2 TEXT, key3 TEXT, key4 TEXT, key5 TEXT,
+ value1 TEXT, value2 TEXT, value3 TEXT, value4 TEXT, value5 TEXT, author TEXT, author_alias TEXT,
+ published BIT, summary TEXT, show_title BIT, title_linkable BIT, show_author BIT, show_date BIT, readmore_text TEXT);
+CREATE TABLE news (id INTEGER PRIMARY KEY, title TEXT, date DATETIME, text TEXT);
+CREATE TABLE xml_content (xml_name TEXT PRIMARY KEY, xmlfile TEXT, xslfile TEXT, xmlUrl TEXT, isXmlUrl BIT);
+CREATE TABLE custom_items (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, caching INTEGER,
+ header TEXT, footer TEXT, item TEXT, altitem TEXT, separator TEXT, "using" TEXT, code TEXT);
+CREATE TABLE dynamic_text (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, caching INTEGER, code TEXT);

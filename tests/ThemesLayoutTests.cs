@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using Xunit;
 
 [Collection("site")]
@@ -47,6 +49,53 @@ public class ThemesLayoutTests
         Assert.Contains("set to default", b.Alerts()[0]);
         Assert.Equal(File.ReadAllText(Path.Combine(site.Root, "Themes/text_templates/zadmin.css")), b["tbCSS"]);
         b.Click("btnSave");
+    }
+
+    static byte[] Zip(params string[] files)
+    {
+        var ms = new MemoryStream();
+        using (var zip = new ZipArchive(ms, ZipArchiveMode.Create))
+            foreach (string f in files)
+                using (var w = new StreamWriter(zip.CreateEntry(f).Open()))
+                    w.Write("<html><body><!--holder name=\"content\" title=\"Content\" group=\"\"--></body></html>");
+        return ms.ToArray();
+    }
+
+    // the theme page after a ZIP went through the upload page and posted back btnBindThemes
+    static void UploadTheme(Browser b, string name, byte[] zip)
+    {
+        b.Get("z-admin/Default.aspx?m=theme");
+        string bind = b.ControlName("btnBindThemes");
+        b.Get("z-admin/modules/Upload.aspx?type=theme&mode=add&theme=Default&bind=" + Uri.EscapeDataString(bind));
+        b.Upload("fuFile", name + ".zip", zip, "btnUpload");
+        Assert.Contains("parent.__doPostBack('" + bind + "', '');", b.Html);
+        b.Get("z-admin/Default.aspx?m=theme");
+        b.Click("btnBindThemes");
+    }
+
+    [Fact]
+    public void ThemeZipIsAddedAndListedWithItsTemplates()
+    {
+        string name = "Zip" + Guid.NewGuid().ToString("N").Substring(0, 6);
+        var b = site.NewBrowser();
+        UploadTheme(b, name, Zip("Home.template", "Wide.template", "style.css"));
+        Assert.Empty(b.Alerts());
+        Assert.Contains("theme=", b.Url);
+        Assert.Contains((name, name, true), b.Options("ddlThemes"));
+        Assert.Equal(new[] { "Home", "Wide" }, b.Options("ddlTemplate").Select(o => o.Text));
+        Assert.Equal(File.ReadAllText(Path.Combine(site.Root, "Themes/text_templates/zadmin.css")), b["tbCSS"]);
+        Assert.False(File.Exists(Path.Combine(site.Root, "Themes/Static", name + ".zip")));
+    }
+
+    [Fact]
+    public void ThemeZipWithoutTemplatesIsRefused()
+    {
+        string name = "Bad" + Guid.NewGuid().ToString("N").Substring(0, 6);
+        var b = site.NewBrowser();
+        UploadTheme(b, name, Zip("readme.txt"));
+        Assert.Contains("does not contain any templates", b.Alerts()[0]);
+        Assert.DoesNotContain(b.Options("ddlThemes"), o => o.Value == name);
+        Assert.False(Directory.Exists(Path.Combine(site.Root, "Themes/Static", name)));
     }
 
     [Fact]

@@ -4,7 +4,8 @@ using System.Web;
 using System.Web.UI;
 
 // Shown in an iframe by a module: ?type= says where the posted file goes and which session values
-// tell the module about it; ?bind= is the UniqueID of the module's hidden button posted back afterwards.
+// tell the module about it (type=theme: &mode=add|update, &theme= the theme updated);
+// ?bind= is the UniqueID of the module's hidden button posted back afterwards.
 public partial class z_admin_modules_Upload : Page
 {
     protected void btnUpload_Click(object sender, EventArgs e)
@@ -23,11 +24,21 @@ public partial class z_admin_modules_Upload : Page
             case "image":
                 fuFile.SaveAs(Server.MapPath("~/assets/ad/" + fname));
                 break;
+            case "theme":
+                string mode = Request.QueryString["mode"];
+                string theme = mode == "update" ? Request.QueryString["theme"] : Path.GetFileNameWithoutExtension(fname);
+                fuFile.SaveAs(Server.MapPath("~/Themes/Static/" + theme + ".zip"));
+                Session["upload_theme"] = theme;
+                Session["theme_mode"] = mode;
+                break;
             default:
                 return;
         }
-        Session["uploaded_pic"] = fname;
-        Session["uploaded_pic_ext"] = type;
+        if (type != "theme")
+        {
+            Session["uploaded_pic"] = fname;
+            Session["uploaded_pic_ext"] = type;
+        }
 
         ClientScript.RegisterStartupScript(GetType(), "bind",
             "parent.__doPostBack('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["bind"]) + "', '');", true);

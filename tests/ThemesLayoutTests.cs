@@ -1,8 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [Collection("site")]
@@ -122,5 +123,79 @@ public class ThemesLayoutTests
         b.Click("btnRemove");
         Assert.Equal(new[] { "At least one Theme must exist." }, b.Alerts());
         Assert.True(Directory.Exists(Path.Combine(site.Root, "Themes/Static/Default")));
+    }
+
+    // the ID of a template part's AppLayoutModuleManager, found by its title
+    static string Part(Browser b, string title) => Regex.Match(b.Html, ">" + title +
+        "</legend><table><tr>\\s*<td><select name=\"(?:[^\"]*\\$)?([^\"$]*)\\$lbModules\"").Groups[1].Value;
+
+    static List<string> Modules(Browser b, string part) => b.Options(part + "$lbModules").Select(o => o.Text).ToList();
+
+    // AddModuleToTemplate (in its iframe) sets the module, the part's js posts back btnAdded; then saved
+    static string AddModule(Browser b, string part, string button, Action<Browser> fill)
+    {
+        b.Get("z-admin/modules/AddModuleToTemplate.aspx?scriptname=added");
+        fill(b);
+        b.Click(button);
+        Assert.Contains("parent[\"added\"]();", b.Html);
+        b.Get("z-admin/Default.aspx?m=pagelayout&template=0");
+        part = Part(b, part);
+        b.Click(part + "$btnAdded");
+        b.Click("btnSave");
+        Assert.Equal(new[] { "Changes saved!" }, b.Alerts());
+        return part;
+    }
+
+    [Fact]
+    public void ModulesAreAddedMovedSavedAndShownAgain()
+    {
+        string id = Guid.NewGuid().ToString("N").Substring(0, 6);
+        var b = site.NewBrowser();
+        b.Get("z-admin/Default.aspx?m=dynamictext");
+        b["tbName"] = "dt" + id;
+        b.Click("btnAdd");
+        b.Get("z-admin/Default.aspx?m=userpage");
+        b["tboxTitle"] = "Page " + id;
+        b["tboxURLName"] = "page" + id;
+        b["tbOrderID"] = "1";
+        b.Click("btnAdd");
+
+        AddModule(b, "Content", "btnAddHtml", f => f["tbText"] = "<p>Html " + id + "</p>");
+        AddModule(b, "Content", "btnAddEmbed", f =>
+        {
+            f["ddlEmbedModule"] = "Dynamic Text";
+            f["ddlDT"] = f.Options("ddlDT").First(o => o.Text == "dt" + id).Value;
+        });
+        string part = AddModule(b, "Content", "btnAddUserPage", f =>
+        {
+            f["ddlUserPage"] = "page" + id;
+            f["tbUPTitle"] = "Go " + id;
+            f["ddlUPRender"] = "List item";
+        });
+        var mine = Modules(b, part).Where(m => m.Contains(id)).ToList();
+        Assert.Equal(3, mine.Count);
+        Assert.Equal("<p>Html " + id + "</p>", mine[0]);
+        Assert.Equal("{E}Dynamic Text;dt" + id, mine[1]);
+        Assert.Matches("^\\{C\\}<li><a href=\"[^\"]+\">Go " + id + "</a></li>\n$", mine[2]);
+
+        b.Fields[b.ControlName(part + "$lbModules")] = mine[1];
+        b.Click(part + "$btnUp");
+        b.Click("btnSave");
+        b.Get("z-admin/Default.aspx?m=pagelayout&template=0");
+        Assert.Equal(new[] { mine[1], mine[0], mine[2] }, Modules(b, part).Where(m => m.Contains(id)));
+    }
+
+    [Fact]
+    public void CopySettingsFillsTheOtherTemplatesMatchingPart()
+    {
+        string script = "var copied" + Guid.NewGuid().ToString("N").Substring(0, 6) + " = 1;";
+        var b = site.NewBrowser();
+        AddModule(b, "Header", "btnAddScript", f => f["tbJavascript"] = script);
+        b.Click("btnCopySettings");
+        Assert.Equal(new[] { "Settings copied to the other templates!" }, b.Alerts());
+
+        b.Get("z-admin/Default.aspx?m=pagelayout&template=1");
+        Assert.DoesNotContain("id='tabs'", b.Html);
+        Assert.Contains("{S}" + script, Modules(b, Part(b, "Header")));
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -129,7 +130,10 @@ public class ThemesLayoutTests
     static string Part(Browser b, string title) => Regex.Match(b.Html, ">" + title +
         "</legend><table><tr>\\s*<td><select name=\"(?:[^\"]*\\$)?([^\"$]*)\\$lbModules\"").Groups[1].Value;
 
-    static List<string> Modules(Browser b, string part) => b.Options(part + "$lbModules").Select(o => o.Text).ToList();
+    // the part's list (Options stops at the '>' its values hold)
+    static List<string> Modules(Browser b, string part) => Regex.Matches(Regex.Match(b.Html, "\\$" + part +
+        "\\$lbModules\".*?</select>", RegexOptions.Singleline).Value, "<option (?:\\w+=\"[^\"]*\" ?)*>(.*?)</option>",
+        RegexOptions.Singleline).Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
 
     // AddModuleToTemplate (in its iframe) sets the module, the part's js posts back btnAdded; then saved
     static string AddModule(Browser b, string part, string button, Action<Browser> fill)
@@ -157,14 +161,14 @@ public class ThemesLayoutTests
         b.Get("z-admin/Default.aspx?m=userpage");
         b["tboxTitle"] = "Page " + id;
         b["tboxURLName"] = "page" + id;
-        b["tbOrderID"] = "1";
+        b["tbText"] = "<p>Page</p>";
         b.Click("btnAdd");
 
         AddModule(b, "Content", "btnAddHtml", f => f["tbText"] = "<p>Html " + id + "</p>");
         AddModule(b, "Content", "btnAddEmbed", f =>
         {
             f["ddlEmbedModule"] = "Dynamic Text";
-            f["ddlDT"] = f.Options("ddlDT").First(o => o.Text == "dt" + id).Value;
+            f["ddlDT"] = Regex.Match(f.Html, "value=\"(\\d+)\">dt" + id + "<").Groups[1].Value;
         });
         string part = AddModule(b, "Content", "btnAddUserPage", f =>
         {
@@ -182,7 +186,7 @@ public class ThemesLayoutTests
         b.Click(part + "$btnUp");
         b.Click("btnSave");
         b.Get("z-admin/Default.aspx?m=pagelayout&template=0");
-        Assert.Equal(new[] { mine[1], mine[0], mine[2] }, Modules(b, part).Where(m => m.Contains(id)));
+        Assert.Equal(new[] { mine[1], mine[0], mine[2].Trim() }, Modules(b, part).Where(m => m.Contains(id)));
     }
 
     [Fact]

@@ -81,7 +81,15 @@
             var chosen = $("[id$='ddlEmbedModule'] option:selected").text();
             $('#tEmbed tr[data-for]').each(function () { $(this).toggle(chosen.indexOf($(this).data('for')) > -1); });
         }
-        $(function () { $('#addtabs').tabs(); showChoice(); });
+        $(function () {
+            $('#addtabs').tabs();
+            showChoice();
+            // nothing to add from an empty list
+            $('#tModule, #tPage, #tGallery').each(function () {
+                if ($(this).find('select').first().children().length == 0)
+                    $(this).find('input[type=submit]').prop('disabled', true).val('Nothing to add');
+            });
+        });
     </script>
 </body>
 </html>

@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using System.Text;
+using System.Web;
 using System.Web.UI;
 
 public partial class z_admin_Default : Page
@@ -11,6 +13,9 @@ public partial class z_admin_Default : Page
         { "startpage", "StartPage", "Start page" },
         { "maintenance", "Maintenance", "Maintenance" },
         { "errorpages", "ErrorPages", "Error pages" },
+        { "pages", "Pages", "Pages" },
+        { "menus", "MultiLevelMenus", "Multi-level menus" },
+        { "userpage", "CustomPages", "Custom pages" },
     };
 
     protected void Page_Init(object sender, EventArgs e)
@@ -25,7 +30,20 @@ public partial class z_admin_Default : Page
 
             if (modules[i, 0] == m)
                 phModule.Controls.Add(LoadControl("~/z-admin/modules/" + modules[i, 1] + ".ascx"));
+
+            if (modules[i, 0] == "userpage")
+                foreach (DataRow p in UserPages().Rows)
+                    sb.AppendFormat("<a href='Default.aspx?m=userpage&amp;pid={0}' style='padding-left:12px'>{1}</a>",
+                        p["id"], HttpUtility.HtmlEncode(p["title"].ToString()));
         }
         litMenu.Text = sb.ToString();
+    }
+
+    // the custom pages listed under "Custom pages"; CustomPages clears the cache after a change
+    private DataTable UserPages()
+    {
+        if (Session["user-pages"] == null)
+            Session["user-pages"] = ZAdmin.CustomPages.GetPages();
+        return (DataTable)Session["user-pages"];
     }
 }

@@ -41,3 +41,9 @@ CREATE TABLE xml_content (xml_name TEXT PRIMARY KEY, xmlfile TEXT, xslfile TEXT,
 CREATE TABLE custom_items (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, caching INTEGER,
  header TEXT, footer TEXT, item TEXT, altitem TEXT, separator TEXT, "using" TEXT, code TEXT);
 CREATE TABLE dynamic_text (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, caching INTEGER, code TEXT);
+CREATE TABLE pages (page_id TEXT PRIMARY KEY, title TEXT, text TEXT, order_id INTEGER, long_title TEXT, template TEXT,
+ parent TEXT, enable_click BIT, permission INTEGER, enable_redirect BIT, redirect_url TEXT);
+CREATE TABLE custom_pages (id INTEGER PRIMARY KEY AUTOINCREMENT, alias TEXT, title TEXT, text TEXT, order_id INTEGER,
+ group_name TEXT, show_title BIT, template TEXT, permission INTEGER);
+CREATE TABLE web_users_groups (id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT);
+INSERT INTO web_users_groups (name) VALUES ('Members');

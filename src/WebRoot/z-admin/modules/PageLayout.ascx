@@ -9,7 +9,6 @@ Theme: <b><asp:Literal ID="litThemeName" runat="server" /></b>
 </fieldset>
 <asp:PlaceHolder ID="phParts" runat="server" />
 <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
-<style>#tabs { display: flow-root; } /* its clearfix must not clear the menu's float */</style>
 <script type="text/javascript">
     $(function () { $('#tabs').tabs(); });
 </script>

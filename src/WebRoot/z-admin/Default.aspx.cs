@@ -13,6 +13,8 @@ public partial class z_admin_Default : Page
         { "startpage", "StartPage", "Start page" },
         { "maintenance", "Maintenance", "Maintenance" },
         { "errorpages", "ErrorPages", "Error pages" },
+        { "theme", "AppTheme", "Theme" },
+        { "pagelayout", "PageLayout", "Page layout" },
         { "contacts", "Contacts", "Contacts" },
         { "articles", "Articles", "Articles" },
         { "news", "News", "News" },

@@ -15,15 +15,15 @@ public partial class z_admin_Default : Page
         { "errorpages", "ErrorPages", "Error pages" },
         { "theme", "AppTheme", "Theme" },
         { "pagelayout", "PageLayout", "Page layout" },
-        { "contacts", "Contacts", "Contacts" },
         { "articles", "Articles", "Articles" },
         { "news", "News", "News" },
-        { "xmlcontent", "XmlContent", "XML content" },
-        { "customitems", "CustomItems", "Custom items" },
-        { "dynamictext", "DynamicText", "Dynamic text" },
         { "pages", "Pages", "Pages" },
         { "menus", "MultiLevelMenus", "Multi-level menus" },
         { "userpage", "CustomPages", "Custom pages" },
+        { "contacts", "Contacts", "Contacts" },
+        { "xmlcontent", "XmlContent", "XML content" },
+        { "customitems", "CustomItems", "Custom items" },
+        { "dynamictext", "DynamicText", "Dynamic text" },
     };
 
     protected void Page_Init(object sender, EventArgs e)

@@ -84,11 +84,6 @@
         $(function () {
             $('#addtabs').tabs();
             showChoice();
-            // nothing to add from an empty list
-            $('#tModule, #tPage, #tGallery').each(function () {
-                if ($(this).find('select').first().children().length == 0)
-                    $(this).find('input[type=submit]').prop('disabled', true).val('Nothing to add');
-            });
         });
     </script>
 </body>

@@ -19,10 +19,10 @@ public partial class z_admin_modules_Upload : Page
         switch (type)
         {
             case "thumb":
-                fuFile.SaveAs(Server.MapPath("~/assets/a/" + fname));
-                break;
             case "image":
-                fuFile.SaveAs(Server.MapPath("~/assets/ad/" + fname));
+                fuFile.SaveAs(Server.MapPath((type == "thumb" ? "~/assets/a/" : "~/assets/ad/") + fname));
+                Session["uploaded_pic"] = fname;
+                Session["uploaded_pic_ext"] = type;
                 break;
             case "theme":
                 string mode = Request.QueryString["mode"];
@@ -33,11 +33,6 @@ public partial class z_admin_modules_Upload : Page
                 break;
             default:
                 return;
-        }
-        if (type != "theme")
-        {
-            Session["uploaded_pic"] = fname;
-            Session["uploaded_pic_ext"] = type;
         }
 
         ClientScript.RegisterStartupScript(GetType(), "bind",

@@ -81,6 +81,9 @@ http {{ access_log off; client_max_body_size 20m;
 
     public void Dispose()
     {
+        // a TERM lets the nginx master stop its workers too; Kill would leave them running
+        Process.Start("kill", "-TERM " + nginx.Id).WaitForExit();
+        nginx.WaitForExit(5000);
         foreach (var p in new[] { nginx, fastcgi })
         {
             try { p.Kill(); p.WaitForExit(5000); } catch (InvalidOperationException) { }

@@ -71,9 +71,13 @@ public class CustomItemsTests
         b.Click("btnPreview");
         Assert.Contains("window.open('../PreviewItems.aspx'", b.Html);
 
-        string html = b.Get("PreviewItems.aspx");
+        string html = site.NewBrowser().Get("PreviewItems.aspx");
         Assert.Contains("<ul id='preview-list'><li>row1</li><!--sep--><li class='alt'>row2</li><!--sep--><li>row3</li></ul>",
             html.Replace("\n", ""));
+
+        b["tbCode"] = b["tbCode"].Replace("Range(1, 3)", "Range(7, 1)");
+        b.Click("btnPreview");
+        Assert.Contains("<ul id='preview-list'><li>row7</li></ul>", site.NewBrowser().Get("PreviewItems.aspx").Replace("\n", ""));
     }
 
     [Fact]
@@ -123,6 +127,10 @@ public class CustomItemsTests
         b["tbCode"] = "<script runat=\"server\">string Sum() { return (20 + 22).ToString(); }</script>Answer: <%= Sum() %>!";
         b.Click("btnPreview");
         Assert.Contains("window.open('../PreviewDynamicText.aspx'", b.Html);
-        Assert.Contains("Answer: 42!", b.Get("PreviewDynamicText.aspx"));
+        Assert.Contains("Answer: 42!", site.NewBrowser().Get("PreviewDynamicText.aspx"));
+
+        b["tbCode"] = "Next: <%= 6 * 7 + 1 %>!";
+        b.Click("btnPreview");
+        Assert.Contains("Next: 43!", site.NewBrowser().Get("PreviewDynamicText.aspx"));
     }
 }

@@ -7,7 +7,7 @@ public partial class PreviewDynamicText : Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (File.Exists(Server.MapPath("~/PreviewDynamicText.ascx")))
-            phPreview.Controls.Add(LoadControl("~/PreviewDynamicText.ascx"));
+        foreach (string file in Directory.GetFiles(Server.MapPath("~/"), "PreviewDynamicText*.ascx"))
+            phPreview.Controls.Add(LoadControl("~/" + Path.GetFileName(file)));
     }
 }

@@ -7,7 +7,7 @@ public partial class PreviewItems : Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (File.Exists(Server.MapPath("~/PreviewItems.ascx")))
-            phPreview.Controls.Add(LoadControl("~/PreviewItems.ascx"));
+        foreach (string file in Directory.GetFiles(Server.MapPath("~/"), "PreviewItems*.ascx"))
+            phPreview.Controls.Add(LoadControl("~/" + Path.GetFileName(file)));
     }
 }

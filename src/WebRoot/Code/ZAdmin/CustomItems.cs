@@ -31,7 +31,8 @@ namespace ZAdmin
             Database.Execute("DELETE FROM custom_items WHERE id = @p0", id);
         }
 
-        // writes ~/PreviewItems.ascx, which ~/PreviewItems.aspx shows; the code binds the repeater "rptItems"
+        // writes ~/PreviewItems_<ticks>.ascx, which ~/PreviewItems.aspx shows; the code binds the repeater "rptItems".
+        // A new name each time, so the host compiles it on the first request; the previous preview file is removed.
         public static void SavePreviewControl(string header, string footer, string item, string altitem, string separator, string using_clause, string code)
         {
             StringBuilder sb = new StringBuilder("<%@ Control Language=\"C#\" %>\n");
@@ -52,7 +53,9 @@ namespace ZAdmin
             sb.Append("<SeparatorTemplate>" + separator + "</SeparatorTemplate>\n");
             sb.Append("<FooterTemplate>" + footer + "</FooterTemplate>\n");
             sb.Append("</asp:Repeater>\n");
-            File.WriteAllText(HostingEnvironment.MapPath("~/PreviewItems.ascx"), sb.ToString());
+            foreach (string old in Directory.GetFiles(HostingEnvironment.MapPath("~/"), "PreviewItems*.ascx"))
+                File.Delete(old);
+            File.WriteAllText(HostingEnvironment.MapPath("~/PreviewItems_" + DateTime.Now.Ticks + ".ascx"), sb.ToString());
         }
     }
 }

@@ -28,10 +28,13 @@ namespace ZAdmin
             Database.Execute("DELETE FROM dynamic_text WHERE id = @p0", id);
         }
 
-        // writes ~/PreviewDynamicText.ascx, which ~/PreviewDynamicText.aspx shows
+        // writes ~/PreviewDynamicText_<ticks>.ascx, which ~/PreviewDynamicText.aspx shows.
+        // A new name each time, so the host compiles it on the first request; the previous preview file is removed.
         public static void SavePreviewControl(string code)
         {
-            File.WriteAllText(HostingEnvironment.MapPath("~/PreviewDynamicText.ascx"), "<%@ Control Language=\"C#\" %>\n" + code);
+            foreach (string old in Directory.GetFiles(HostingEnvironment.MapPath("~/"), "PreviewDynamicText*.ascx"))
+                File.Delete(old);
+            File.WriteAllText(HostingEnvironment.MapPath("~/PreviewDynamicText_" + DateTime.Now.Ticks + ".ascx"), "<%@ Control Language=\"C#\" %>\n" + code);
         }
     }
 }

@@ -15,9 +15,9 @@ namespace Geekees.Common.Controls
             NodeIcon = nodeIcon;
         }
 
-        public string NodeText { get; set; }
+        public string NodeText { get; private set; }
         public string NodeValue { get; set; }
-        public string NodeIcon { get; set; }
+        public string NodeIcon { get; private set; }
         public ASTreeViewNode ParentNode { get; private set; }
 
         public List<ASTreeViewNode> ChildNodes
@@ -45,16 +45,6 @@ namespace Geekees.Common.Controls
         }
 
         public ASTreeViewNode Node { get; private set; }
-
-        public string NodeText
-        {
-            get { return Node == null ? null : Node.NodeText; }
-        }
-
-        public string NodeValue
-        {
-            get { return Node == null ? null : Node.NodeValue; }
-        }
     }
 
     public delegate void ASTreeViewNodeSelectedEventHandler(object src, ASTreeViewNodeSelectedEventArgs e);

@@ -2,7 +2,6 @@
 // (z-admin's XmlContent module): FormatCode gives HTML/XML source encoded for display, with
 // tags, attributes, values and comments wrapped in the spans of the original style sheet.
 using System;
-using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Net;
@@ -27,8 +26,7 @@ namespace Manoli.Utils.CSharpFormat
             {
                 return ".csharpcode, .csharpcode pre { font-size: small; color: black; font-family: consolas, \"Courier New\", courier, monospace; background-color: #ffffff; }\n" +
                     ".csharpcode pre { margin: 0em; }\n.csharpcode .rem { color: #008000; }\n.csharpcode .kwrd { color: #0000ff; }\n" +
-                    ".csharpcode .html { color: #800000; }\n.csharpcode .attr { color: #ff0000; }\n.csharpcode .str { color: #0000ff; }\n" +
-                    ".csharpcode .alt { background-color: #f4f4f4; width: 100%; margin: 0em; }\n.csharpcode .lnum { color: #606060; }\n";
+                    ".csharpcode .html { color: #800000; }\n.csharpcode .attr { color: #ff0000; }\n.csharpcode .str { color: #0000ff; }\n";
             }
         }
 
@@ -69,25 +67,7 @@ namespace Manoli.Utils.CSharpFormat
             }
             code.Append(WebUtility.HtmlEncode(source.Substring(last)));
 
-            StringBuilder sb = new StringBuilder();
-            if (EmbedStyleSheet)
-                sb.Append("<style type=\"text/css\">\n").Append(CssString).Append("</style>\n");
-            if (!LineNumbers && !Alternate)
-                return sb.Append("<pre class=\"csharpcode\">\n").Append(code).Append("</pre>").ToString();
-
-            sb.Append("<div class=\"csharpcode\">\n");
-            StringReader reader = new StringReader(code.ToString());
-            string line;
-            int i = 0;
-            while ((line = reader.ReadLine()) != null)
-            {
-                i++;
-                sb.Append(Alternate && i % 2 == 1 ? "<pre class=\"alt\">" : "<pre>");
-                if (LineNumbers)
-                    sb.Append("<span class=\"lnum\">").Append(i.ToString().PadLeft(4)).Append(":  </span>");
-                sb.Append(line.Length == 0 ? "&nbsp;" : line).Append("</pre>\n");
-            }
-            return sb.Append("</div>").ToString();
+            return "<pre class=\"csharpcode\">\n" + code + "</pre>";
         }
     }
 }

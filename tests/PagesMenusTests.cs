@@ -187,6 +187,8 @@ public class PagesMenusTests
         string a = U("ma"), c = U("mc"), m = U("mm");
         AddMenu(a, c);
         var b = AddMenu(m, null);
+        b["ddlTemplate"] = "Simple";
+        b.Click("btnSave");
         var t = Tree(b);
         var moved = Node(t, m);
         t["c"].AsArray().Remove(moved);
@@ -197,6 +199,25 @@ public class PagesMenusTests
         b.Get("z-admin/Default.aspx?m=menus");
         Assert.DoesNotContain(m, Children(Tree(b)));
         Assert.Equal(new[] { m, c }, Children(Node(Tree(b), a)));
+        Select(b, m);
+        Assert.Equal("Simple", b["ddlTemplate"]);
+    }
+
+    [Fact]
+    public void PageAddedUnderAParentDeletedMeanwhileLeavesTheMenusShown()
+    {
+        string p = U("mp"), k = U("mk");
+        var b = AddMenu(p, null);
+        var other = site.NewBrowser();
+        other.Get("z-admin/Default.aspx?m=menus");
+        Select(other, p);
+        other.Click("btnDelete");
+
+        Fill(b, "C " + k, k);
+        b.Click("btnAdd");
+        Assert.Equal(new[] { "New Page has been added!" }, b.Alerts());
+        b.Get("z-admin/Default.aspx?m=menus");
+        Assert.Null(Node(Tree(b), p));
     }
 
     [Fact]

@@ -82,15 +82,12 @@ public partial class z_admin_modules_MultiLevelMenus : System.Web.UI.UserControl
           ASTreeViewNode n2 = null;
           getNodeByID(MainMenu.RootNode, parent, ref n2);
 
-          if (null == n2)
-          {
-            anyInserted = true;
-          }
-          else
+          if (null != n2)
           {
             // append child to parent
             n2.AppendChild(n);
             p["inserted"] = "1";
+            anyInserted = true;
           }
 
         }
@@ -210,7 +207,7 @@ public partial class z_admin_modules_MultiLevelMenus : System.Web.UI.UserControl
       string title = p["title"].ToString().Trim();
       string text = p["text"].ToString().Trim();
       int oindex = this.MainMenu.RootNode.IndexOf(n);
-      string template = "";
+      string template = p["template"].ToString().Trim();
       string long_title = p["long_title"].ToString().Trim();
       bool enable_click = ObjectMethods.NullToTrueValue(p["enable_click"]);
       string parent = n.ParentNode.NodeValue.Trim();
@@ -245,7 +242,7 @@ public partial class z_admin_modules_MultiLevelMenus : System.Web.UI.UserControl
       string title = p["title"].ToString().Trim();
       string text = p["text"].ToString().Trim();
       int oindex = node.IndexOf(n);
-      string template = "";
+      string template = p["template"].ToString().Trim();
       string long_title = p["long_title"].ToString().Trim();
       bool enable_click = ObjectMethods.NullToTrueValue(p["enable_click"]);
       string parent = node.NodeValue.Trim();

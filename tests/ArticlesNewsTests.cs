@@ -103,6 +103,12 @@ public class ArticlesNewsTests
         string name = Unique("thumb") + ".png";
         byte[] png = File.ReadAllBytes(Path.Combine(site.Root, "assets/a/blank.png"));
 
+        string page = Unique("page") + ".aspx";
+        b.Get("z-admin/modules/Upload.aspx?type=image&bind=" + Uri.EscapeDataString(bind));
+        b.Upload("fuFile", page, png, "btnUpload");
+        Assert.Equal(new[] { "Please upload a .jpg, .jpeg, .png or .gif picture." }, b.Alerts());
+        Assert.False(File.Exists(Path.Combine(site.Root, "assets/ad", page)));
+
         b.Get("z-admin/modules/Upload.aspx?type=thumb&bind=" + Uri.EscapeDataString(bind));
         b.Upload("fuFile", name, png, "btnUpload");
         Assert.Contains("parent.__doPostBack('" + bind + "'", b.Html);
@@ -113,6 +119,37 @@ public class ArticlesNewsTests
         var fields = new Dictionary<string, string>(b.Fields) { ["__EVENTTARGET"] = bind, ["__EVENTARGUMENT"] = "" };
         b.Post(fields);
         Assert.Contains(b.Options("ddlThumbnail"), o => o.Text == name && o.Selected);
+
+        // a bind with no upload pending keeps the thumbnail chosen
+        string chosen = b.Options("ddlThumbnail")[1].Text;
+        b["ddlThumbnail"] = chosen;
+        b.Click("btnBindImages");
+        Assert.Equal(chosen, b["ddlThumbnail"]);
+    }
+
+    [Fact]
+    public void ArticleIsAddedAndPreviewedWithNoPicturesToChoose()
+    {
+        string[] dirs = { Path.Combine(site.Root, "assets/a"), Path.Combine(site.Root, "assets/ad") };
+        foreach (string d in dirs) { Directory.Move(d, d + "-aside"); Directory.CreateDirectory(d); }
+        try
+        {
+            var b = site.NewBrowser();
+            b.Get("z-admin/Default.aspx?m=articles");
+            Assert.Empty(b.Options("ddlThumbnail"));
+            b["tboxTitle"] = Unique("Bare");
+            b["tbText"] = "<p>No pictures</p>";
+            b["tboxDate"] = "2026-05-06";
+            b.Click("btnAdd");
+            Assert.Equal(new[] { "Article added!" }, b.Alerts());
+            b["tboxDate"] = "2026-05-06";
+            b.Click("btnPreview");
+            Assert.Contains("window.open('../PreviewArticle.aspx'", b.Html);
+        }
+        finally
+        {
+            foreach (string d in dirs) { Directory.Delete(d, true); Directory.Move(d + "-aside", d); }
+        }
     }
 
     [Fact]

@@ -235,8 +235,8 @@ public partial class z_admin_modules_Articles : UserControl
         string title = tboxTitle.Text.Trim();
         string heading = tbHeading.Text.Trim();
         DateTime date = DateTime.Parse(tboxDate.Text.Trim());
-        string thumb = ddlThumbnail.SelectedItem.Text.Trim();
-        string image = ddlImage.SelectedItem.Text.Trim();
+        string thumb = ddlThumbnail.SelectedIndex == -1 ? string.Empty : ddlThumbnail.SelectedItem.Text.Trim();
+        string image = ddlImage.SelectedIndex == -1 ? string.Empty : ddlImage.SelectedItem.Text.Trim();
         string text = tboxText.Text.Trim();
         string key1 = tboxKey1.Text.Trim();
         string key2 = tboxKey2.Text.Trim();
@@ -343,6 +343,11 @@ public partial class z_admin_modules_Articles : UserControl
 
         bindImages();
 
+        if (ddlThumbnail.Items.FindByText(selected_thumb) != null)
+            ddlThumbnail.Items.FindByText(selected_thumb).Selected = true;
+        if (ddlImage.Items.FindByText(selected_image) != null)
+            ddlImage.Items.FindByText(selected_image).Selected = true;
+
         if (Session["uploaded_pic"] != null)
         {
             string fname = Session["uploaded_pic"].ToString().Trim();
@@ -405,8 +410,8 @@ public partial class z_admin_modules_Articles : UserControl
         string column = ddlColumns.SelectedItem.Text.Trim();
         string title = tboxTitle.Text.Trim();
         DateTime date = DateTime.Parse(tboxDate.Text.Trim());
-        string thumb = ddlThumbnail.SelectedItem.Text.Trim();
-        string image = ddlImage.SelectedItem.Text.Trim();
+        string thumb = ddlThumbnail.SelectedIndex == -1 ? string.Empty : ddlThumbnail.SelectedItem.Text.Trim();
+        string image = ddlImage.SelectedIndex == -1 ? string.Empty : ddlImage.SelectedItem.Text.Trim();
         string text = tboxText.Text.Trim();
         string author = ddlAuthor.SelectedValue.Trim();
         string author_alias = tbAlias.Text.Trim();

@@ -20,6 +20,12 @@ public partial class z_admin_modules_Upload : Page
         {
             case "thumb":
             case "image":
+                // only the pictures that the Articles module lists
+                if (Array.IndexOf(new[] { ".jpg", ".jpeg", ".png", ".gif" }, Path.GetExtension(fname).ToLower()) == -1)
+                {
+                    ClientScript.RegisterStartupScript(GetType(), "alert", "alert('Please upload a .jpg, .jpeg, .png or .gif picture.');", true);
+                    return;
+                }
                 fuFile.SaveAs(Server.MapPath((type == "thumb" ? "~/assets/a/" : "~/assets/ad/") + fname));
                 Session["uploaded_pic"] = fname;
                 Session["uploaded_pic_ext"] = type;

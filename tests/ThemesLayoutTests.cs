@@ -64,11 +64,11 @@ public class ThemesLayoutTests
     }
 
     // the theme page after a ZIP went through the upload page and posted back btnBindThemes
-    static void UploadTheme(Browser b, string name, byte[] zip)
+    static void UploadTheme(Browser b, string name, byte[] zip, string mode = "add")
     {
         b.Get("z-admin/Default.aspx?m=theme");
         string bind = b.ControlName("btnBindThemes");
-        b.Get("z-admin/modules/Upload.aspx?type=theme&mode=add&theme=Default&bind=" + Uri.EscapeDataString(bind));
+        b.Get("z-admin/modules/Upload.aspx?type=theme&mode=" + mode + "&theme=" + name + "&bind=" + Uri.EscapeDataString(bind));
         b.Upload("fuFile", name + ".zip", zip, "btnUpload");
         Assert.Contains("parent.__doPostBack('" + bind + "', '');", b.Html);
         b.Get("z-admin/Default.aspx?m=theme");
@@ -98,6 +98,14 @@ public class ThemesLayoutTests
         Assert.Contains("does not contain any templates", b.Alerts()[0]);
         Assert.DoesNotContain(b.Options("ddlThemes"), o => o.Value == name);
         Assert.False(Directory.Exists(Path.Combine(site.Root, "Themes/Static", name)));
+
+        // as an update it leaves the theme as it was
+        string kept = "Kept" + Guid.NewGuid().ToString("N").Substring(0, 6);
+        UploadTheme(b, kept, Zip("Home.template"));
+        UploadTheme(b, kept, Zip("readme.txt"), "update");
+        Assert.Contains("does not contain any templates", b.Alerts()[0]);
+        Assert.Contains(b.Options("ddlThemes"), o => o.Value == kept);
+        Assert.True(File.Exists(Path.Combine(site.Root, "Themes/Static", kept, "Home.template")));
     }
 
     [Fact]

@@ -339,8 +339,29 @@ public partial class z_admin_modules_AppTheme :System.Web.UI.UserControl
         Session["upload_theme"] = null;
         Session["theme_mode"] = null;
 
-        //if updating theme , first delete theme
+        //extract uploaded theme 
+        string filepath = Server.MapPath("~/Themes/Static/" + themeName + ".zip");
+
+        //if updating theme , first delete theme (once the upload is a ZIP with a template in its root)
         if (mode == "update") {
+            bool hasTemplate = false;
+            try {
+                using (ZipFile zip = new ZipFile(filepath)) {
+                    foreach (ZipEntry entry in zip) {
+                        hasTemplate |= !entry.FileName.Contains("/") && System.IO.Path.GetExtension(entry.FileName).ToLower() == ".template";
+                    }
+                }
+            }
+            catch {
+                Utils.JavaScript.Alert("Selected file is not ZIP!",this.Page);
+                try{System.IO.File.Delete(filepath);}catch{}
+                return;
+            }
+            if (!hasTemplate) {
+                try{System.IO.File.Delete(filepath);}catch{}
+                Utils.JavaScript.Alert("Uploaded theme does not contain any templates. Theme should contain at least one [xxx.template] file (regular html file with '.template' extension)",this.Page);
+                return;
+            }
             Exception ex=null;
             MasterPageManager.DeleteTheme(themeName, false, ref ex);
             if (ex != null) {
@@ -348,9 +369,6 @@ public partial class z_admin_modules_AppTheme :System.Web.UI.UserControl
                 return;
             }            
         }
-
-        //extract uploaded theme 
-        string filepath = Server.MapPath("~/Themes/Static/" + themeName + ".zip");
 
         //extract zip
         try {

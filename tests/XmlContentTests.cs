@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -25,6 +26,16 @@ public class XmlContentTests
         Assert.Equal(2, src.Count);
         string preview = WebUtility.HtmlDecode(src[0].Groups[1].Value), code = WebUtility.HtmlDecode(src[1].Groups[1].Value);
         return new[] { b.Get("z-admin/" + preview), b.Get("z-admin/" + code) };
+    }
+
+    // runs the step while the App_Data/XMLContent folder (xml or xslt) holds no file
+    void Without(string folder, Action step)
+    {
+        string dir = Path.Combine(site.Root, "App_Data/XMLContent", folder);
+        Directory.Move(dir, dir + "-aside");
+        Directory.CreateDirectory(dir);
+        try { step(); }
+        finally { Directory.Delete(dir, true); Directory.Move(dir + "-aside", dir); }
     }
 
     [Fact]
@@ -124,12 +135,25 @@ public class XmlContentTests
             b.Click("btnGetXMLUrl");
             Assert.Equal(new[] { "Please enter Web Service URL location" }, b.Alerts());
 
-            b["tbXmlURL"] = url + "feed.xml";
-            b["ddlXslt"] = "sample";
-            b.Click("btnGetXMLUrl");
-            Assert.Empty(b.Alerts());
-            b["tbPathName"] = name;
-            b.Click("btnAdd");
+            Without("xslt", () =>
+            {
+                b.Get(Page);
+                b["tbXmlURL"] = url + "feed.xml";
+                b.Click("btnGetXMLUrl");
+                Assert.Empty(b.Alerts());
+            });
+
+            // the content of a URL needs no XML file
+            Without("xml", () =>
+            {
+                b.Get(Page);
+                b["tbXmlURL"] = url + "feed.xml";
+                b["ddlXslt"] = "sample";
+                b.Click("btnGetXMLUrl");
+                Assert.Empty(b.Alerts());
+                b["tbPathName"] = name;
+                b.Click("btnAdd");
+            });
 
             b.Get(Page);
             b["ddlPaths"] = name;
@@ -137,6 +161,15 @@ public class XmlContentTests
             Assert.Equal(url + "feed.xml", b["tbXmlURL"]);
             Assert.Contains("active: 3", b.Html);
             Assert.Contains("<a href=\"http://example.org/\">From the URL</a>", Frames(b)[0]);
+
+            // an XML file saved then is what is previewed
+            b.Get(Page);
+            b["ddlPaths"] = name;
+            b.Click("ddlPaths");
+            b["tbXmlFile"] = "saved-" + Unique();
+            b["tbEditXML"] = "<links><link url=\"http://example.com/\">From the file</link></links>";
+            b.Click("btnSaveXML");
+            Assert.Contains("<a href=\"http://example.com/\">From the file</a>", Frames(b)[0]);
 
             b.Get(Page);
             b["ddlPaths"] = name;

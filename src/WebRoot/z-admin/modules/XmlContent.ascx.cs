@@ -125,6 +125,8 @@ public partial class z_admin_modules_XmlContent : System.Web.UI.UserControl
             Session["xmlcontent_preview"] = "";
             Session["xmlcontent_code"] = "";
 
+            if (ddlXslt.SelectedIndex == -1)
+                return;
             string xsl = ddlXslt.SelectedItem.Text.Trim();
             string isp = "~/App_Data/XMLContent/";
 
@@ -235,8 +237,8 @@ public partial class z_admin_modules_XmlContent : System.Web.UI.UserControl
         }
 
 
-        string xml_file = ddlXml.SelectedItem.Text.Trim();
-        string xsl_file = ddlXslt.SelectedItem.Text.Trim();
+        string xml_file = ddlXml.SelectedIndex == -1 ? string.Empty : ddlXml.SelectedItem.Text.Trim();
+        string xsl_file = ddlXslt.SelectedIndex == -1 ? string.Empty : ddlXslt.SelectedItem.Text.Trim();
         string cur_name;
         foreach (ListItem li in ddlPaths.Items)
         {
@@ -258,7 +260,7 @@ public partial class z_admin_modules_XmlContent : System.Web.UI.UserControl
             {
                 ddlPaths.SelectedIndex = i;
                 ddlPaths_SelectedIndexChanged(null, null);
-                return;
+                break;
             }
         }
 
@@ -315,7 +317,7 @@ public partial class z_admin_modules_XmlContent : System.Web.UI.UserControl
             {
                 ddlPaths.SelectedIndex = i;
                 ddlPaths_SelectedIndexChanged(null, null);
-                return;
+                break;
             }
         }
 
@@ -344,6 +346,7 @@ public partial class z_admin_modules_XmlContent : System.Web.UI.UserControl
         {
             System.IO.File.WriteAllText(Server.MapPath(isp), data, System.Text.Encoding.UTF8);
             getFiles(false);
+            ViewState["xml_sel"] = "0";
 
             for (int i = 0; i < ddlXml.Items.Count; i++)
             {
@@ -355,9 +358,6 @@ public partial class z_admin_modules_XmlContent : System.Web.UI.UserControl
                     return;
                 }
             }
-
-
-            ViewState["xml_sel"] = "0";
 
         }
         catch
@@ -568,6 +568,8 @@ public partial class z_admin_modules_XmlContent : System.Web.UI.UserControl
         Session["xmlcontent_preview"] = "";
         Session["xmlcontent_code"] = "";
 
+        if (ddlXslt.SelectedIndex == -1)
+            return;
         string xsl = ddlXslt.SelectedItem.Text.Trim();
 
         string isp = "~/App_Data/XMLContent/";

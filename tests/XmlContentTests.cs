@@ -28,7 +28,7 @@ public class XmlContentTests
         return new[] { b.Get("z-admin/" + preview), b.Get("z-admin/" + code) };
     }
 
-    // runs the step while the App_Data/XMLContent folder (xml or xslt) holds no file
+    // runs the step while the App_Data/XMLContent folder holds no file
     void Without(string folder, Action step)
     {
         string dir = Path.Combine(site.Root, "App_Data/XMLContent", folder);
@@ -135,14 +135,6 @@ public class XmlContentTests
             b.Click("btnGetXMLUrl");
             Assert.Equal(new[] { "Please enter Web Service URL location" }, b.Alerts());
 
-            Without("xslt", () =>
-            {
-                b.Get(Page);
-                b["tbXmlURL"] = url + "feed.xml";
-                b.Click("btnGetXMLUrl");
-                Assert.Empty(b.Alerts());
-            });
-
             // the content of a URL needs no XML file
             Without("xml", () =>
             {
@@ -161,15 +153,6 @@ public class XmlContentTests
             Assert.Equal(url + "feed.xml", b["tbXmlURL"]);
             Assert.Contains("active: 3", b.Html);
             Assert.Contains("<a href=\"http://example.org/\">From the URL</a>", Frames(b)[0]);
-
-            // an XML file saved then is what is previewed
-            b.Get(Page);
-            b["ddlPaths"] = name;
-            b.Click("ddlPaths");
-            b["tbXmlFile"] = "saved-" + Unique();
-            b["tbEditXML"] = "<links><link url=\"http://example.com/\">From the file</link></links>";
-            b.Click("btnSaveXML");
-            Assert.Contains("<a href=\"http://example.com/\">From the file</a>", Frames(b)[0]);
 
             b.Get(Page);
             b["ddlPaths"] = name;

@@ -28,16 +28,6 @@ public class XmlContentTests
         return new[] { b.Get("z-admin/" + preview), b.Get("z-admin/" + code) };
     }
 
-    // runs the step while the App_Data/XMLContent folder holds no file
-    void Without(string folder, Action step)
-    {
-        string dir = Path.Combine(site.Root, "App_Data/XMLContent", folder);
-        Directory.Move(dir, dir + "-aside");
-        Directory.CreateDirectory(dir);
-        try { step(); }
-        finally { Directory.Delete(dir, true); Directory.Move(dir + "-aside", dir); }
-    }
-
     [Fact]
     public void DefinitionIsAddedRenamedAndDeletedAndADuplicateRefused()
     {
@@ -136,7 +126,10 @@ public class XmlContentTests
             Assert.Equal(new[] { "Please enter Web Service URL location" }, b.Alerts());
 
             // the content of a URL needs no XML file
-            Without("xml", () =>
+            string xml = Path.Combine(site.Root, "App_Data/XMLContent/xml");
+            Directory.Move(xml, xml + "-aside");
+            Directory.CreateDirectory(xml);
+            try
             {
                 b.Get(Page);
                 b["tbXmlURL"] = url + "feed.xml";
@@ -145,7 +138,8 @@ public class XmlContentTests
                 Assert.Empty(b.Alerts());
                 b["tbPathName"] = name;
                 b.Click("btnAdd");
-            });
+            }
+            finally { Directory.Delete(xml, true); Directory.Move(xml + "-aside", xml); }
 
             b.Get(Page);
             b["ddlPaths"] = name;

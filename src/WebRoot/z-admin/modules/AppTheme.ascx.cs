@@ -15,22 +15,6 @@ using Ionic.Zip;
 using MethodExtensions;
 public partial class z_admin_modules_AppTheme :System.Web.UI.UserControl
 {        
-  protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-
-   protected Global ApplicationInstance
-    {
-        get
-        {
-            return (Global)this.Context.ApplicationInstance;
-        }
-    }
- 
 
     private void BindThemes() {
         ddlThemes.Items.Clear();

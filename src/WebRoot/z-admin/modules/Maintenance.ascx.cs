@@ -12,22 +12,6 @@ using Utils;
 
 public partial class z_admin_modules_Maintenance :System.Web.UI.UserControl
 {        
-  protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-
-   protected Global ApplicationInstance
-    {
-        get
-        {
-            return (Global)this.Context.ApplicationInstance;
-        }
-    }
-
     private void bindData() {
         DataTable config = ZAdmin.Configuration.GetConfiguration();
         

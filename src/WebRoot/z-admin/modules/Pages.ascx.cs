@@ -11,22 +11,6 @@ using Utils;
 
 public partial class z_admin_modules_Pages :System.Web.UI.UserControl
 {        
-  protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-
-   protected Global ApplicationInstance
-    {
-        get
-        {
-            return (Global)this.Context.ApplicationInstance;
-        }
-    }
-
     private void bindData() {
         DataTable pages = ZAdmin.Pages.GetPages();
         this.ViewState["pages"] = pages;

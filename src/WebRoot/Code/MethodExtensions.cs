@@ -31,11 +31,6 @@ namespace MethodExtensions
         {
             return HttpUtility.HtmlEncode(s);
         }
-
-        public static string UrlEncode(string s)
-        {
-            return HttpUtility.UrlEncode(s);
-        }
     }
 
     public static class ObjectMethods

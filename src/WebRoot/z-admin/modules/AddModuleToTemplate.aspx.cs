@@ -252,7 +252,6 @@ public partial class AddModuleToTemplate : System.Web.UI.Page
 
     private void callClientScript()
     {
-        var encodedModName = MethodExtensions.StringMethods.UrlEncode(Session["module-to-add"].ToString());
         var clientScriptName = Request.QueryString["scriptname"].Trim();
 
         // js from opener will be called
@@ -448,7 +447,7 @@ public partial class AddModuleToTemplate : System.Web.UI.Page
         if (!friendly_url)
             link = "Custom.aspx?id=" + ZAdmin.CustomPages.GetPageID(link);
 
-        cssClass = cssClass.Length > 0 ? " class=\"" + cssClass + "\"" : cssClass.ToString();
+        cssClass = cssClass.Length > 0 ? " class=\"" + cssClass + "\"" : cssClass;
 
         string code = string.Empty;
         int renderAs = this.ddlUPRender.SelectedIndex;

@@ -200,7 +200,6 @@ public partial class z_admin_modules_CustomPages : System.Web.UI.UserControl
 
     protected void btnAdd_Click(object sender, EventArgs e)
     {
-        string pid = this.ddlPages.SelectedValue.Trim();
         string title = this.tboxTitle.Text.Trim();
         string url = this.tboxURLName.Text.Trim().ToLower();
         string text = tboxText.Text.Trim();
@@ -265,7 +264,6 @@ public partial class z_admin_modules_CustomPages : System.Web.UI.UserControl
 
     protected void btnDelete_Click(object sender, EventArgs e)
     {
-        int index = this.ddlPages.SelectedIndex;
         int selId = this.ddlPages.SelectedValue.Trim().ToInt32();
 
         ZAdmin.CustomPages.DeletePage(selId);

@@ -288,8 +288,6 @@ public partial class z_admin_modules_MultiLevelMenus : System.Web.UI.UserControl
     ASTreeViewNode n = MainMenu.GetSelectedNode();
     DataTable pages = this.ViewState["pages"] as DataTable;
 
-    int oindex = this.MainMenu.RootNode.IndexOf(n);
-
     string page_id = n.NodeValue.Trim();
     string title = tboxTitle.Text.Trim();
     string new_page_id = tboxURLName.Text.Trim().ToLower();

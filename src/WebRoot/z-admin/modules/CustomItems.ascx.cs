@@ -88,7 +88,7 @@ public partial class z_admin_modules_CustomItems : System.Web.UI.UserControl
 
         int id = ddlCustomItems.SelectedValue.Trim().ToInt32();
         string name = this.tbName.Text.Trim();
-        string item = this.tbAltItem.Text.Trim();
+        string altitem = this.tbAltItem.Text.Trim();
         string code = this.tbCode.Text.Trim();
         string footer = this.tbFooter.Text.Trim();
         string header = this.tbHeader.Text.Trim();
@@ -109,7 +109,7 @@ public partial class z_admin_modules_CustomItems : System.Web.UI.UserControl
         }
 
 
-        ZAdmin.CustomItems.SaveCustomItems(id, name, cache, header, footer,item_templ,item,separator,using_clause,code);
+        ZAdmin.CustomItems.SaveCustomItems(id, name, cache, header, footer,item_templ,altitem,separator,using_clause,code);
         bindData();
 
         // select page name after update
@@ -127,7 +127,7 @@ public partial class z_admin_modules_CustomItems : System.Web.UI.UserControl
     protected void btnAdd_Click(object sender, EventArgs e)
     {
         string name = this.tbName.Text.Trim();
-        string item = this.tbAltItem.Text.Trim();
+        string altitem = this.tbAltItem.Text.Trim();
         string code = this.tbCode.Text.Trim();
         string footer = this.tbFooter.Text.Trim();
         string header = this.tbHeader.Text.Trim();
@@ -145,7 +145,7 @@ public partial class z_admin_modules_CustomItems : System.Web.UI.UserControl
             }
 
 
-        ZAdmin.CustomItems.AddCustomItems(name, cache, header, footer, item_templ,item, separator, using_clause, code);
+        ZAdmin.CustomItems.AddCustomItems(name, cache, header, footer, item_templ,altitem, separator, using_clause, code);
         bindData();
 
         // select page name after update
@@ -232,7 +232,7 @@ public partial class z_admin_modules_CustomItems : System.Web.UI.UserControl
 
     protected void btnPreview_Click(object sender, EventArgs e)
     {
-        string item = this.tbAltItem.Text.Trim();
+        string altitem = this.tbAltItem.Text.Trim();
         string code = this.tbCode.Text.Trim();
         string footer = this.tbFooter.Text.Trim();
         string header = this.tbHeader.Text.Trim();
@@ -240,7 +240,7 @@ public partial class z_admin_modules_CustomItems : System.Web.UI.UserControl
         string separator = this.tbSeparator.Text.Trim();
         string using_clause = this.tbUsing.Text.Trim();
 
-        ZAdmin.CustomItems.SavePreviewControl(header, footer,item_templ, item, separator, using_clause, code);
+        ZAdmin.CustomItems.SavePreviewControl(header, footer,item_templ, altitem, separator, using_clause, code);
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "preview", "window.open('../PreviewItems.aspx', '_blank');", true);
     }
 

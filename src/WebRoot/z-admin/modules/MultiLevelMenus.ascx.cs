@@ -197,7 +197,7 @@ public partial class z_admin_modules_MultiLevelMenus : System.Web.UI.UserControl
 
   protected void btnDragDrop_Click(Object sender, EventArgs e)
   {
-    // save mxnodes positions
+    // save nodes positions
     Pages.DeleteAllPages();
 
     foreach (ASTreeViewNode n in MainMenu.RootNode.ChildNodes)

@@ -377,8 +377,6 @@ public partial class z_admin_modules_Contacts : System.Web.UI.UserControl
                 tbPosition.Text = position;
                 tbEmail.Text = email;
                 cbShowEmail.Checked = showEmail;
-                
-                cbShowEmail.Checked = showEmail;
 
                 tbAddress.Text = address;
                 tbCity.Text = city;

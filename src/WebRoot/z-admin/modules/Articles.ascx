@@ -22,7 +22,7 @@ Article<br />
     <input type="button" value="Upload image" onclick="articleUpload('image')" /><br />
     <iframe id="ifUpload" style="display:none; width:500px; height:70px; border:1px solid #ccc"></iframe>
 </fieldset>
-<asp:PlaceHolder ID="phCrap" runat="server">
+<asp:PlaceHolder ID="phKeysValues" runat="server">
 <fieldset><legend>Keys and values</legend>
     <table>
         <tr><td><asp:TextBox ID="tboxKey1" runat="server" /></td><td><asp:TextBox ID="tboxValue1" runat="server" Width="300" /></td></tr>
@@ -33,7 +33,7 @@ Article<br />
     </table>
 </fieldset>
 </asp:PlaceHolder>
-<asp:PlaceHolder ID="phCrap2" runat="server">
+<asp:PlaceHolder ID="phSummary" runat="server">
 Summary<br /><asp:TextBox ID="tboxSummary" runat="server" TextMode="MultiLine" Rows="3" Width="400" /><br />
 </asp:PlaceHolder>
 Text<br /><z:RichTextBox ID="tboxText" runat="server" /><br />

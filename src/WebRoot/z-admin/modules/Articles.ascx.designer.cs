@@ -14,7 +14,7 @@ public partial class z_admin_modules_Articles {
     protected global::System.Web.UI.WebControls.CheckBox cbTitleLinkable;
     protected global::System.Web.UI.WebControls.TextBox tbReadMore;
     protected global::System.Web.UI.WebControls.DropDownList ddlImage;
-    protected global::System.Web.UI.WebControls.PlaceHolder phCrap;
+    protected global::System.Web.UI.WebControls.PlaceHolder phKeysValues;
     protected global::System.Web.UI.WebControls.TextBox tboxKey1;
     protected global::System.Web.UI.WebControls.TextBox tboxValue1;
     protected global::System.Web.UI.WebControls.TextBox tboxKey2;
@@ -25,7 +25,7 @@ public partial class z_admin_modules_Articles {
     protected global::System.Web.UI.WebControls.TextBox tboxValue4;
     protected global::System.Web.UI.WebControls.TextBox tboxKey5;
     protected global::System.Web.UI.WebControls.TextBox tboxValue5;
-    protected global::System.Web.UI.WebControls.PlaceHolder phCrap2;
+    protected global::System.Web.UI.WebControls.PlaceHolder phSummary;
     protected global::System.Web.UI.WebControls.TextBox tboxSummary;
     protected global::z_admin_modules_RichTextBox tboxText;
     protected global::System.Web.UI.WebControls.Button btnSave;
